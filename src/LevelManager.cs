@@ -109,7 +109,7 @@ public class LevelManager : MonoBehaviour {
 		currentlevel = PlayerPrefs.GetInt("LevelToLoad",0);
 		levelmanaging(currentlevel);
 		// analytics handle to GameAnalytics
-		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "Level " + currentlevel + 1);
+		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "Level " + (currentlevel + 1));
 	}
 
 	/// <summary>
@@ -362,7 +362,7 @@ public class LevelManager : MonoBehaviour {
 			PlayerPrefs.SetInt ("unlocklevel", (currentlevel + 1));
 				}
 
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level " + currentlevel + 1);
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level " + (currentlevel + 1));
     }
     IEnumerator forlevelcomplete()
 	{
@@ -388,7 +388,7 @@ public class LevelManager : MonoBehaviour {
 		StartCoroutine ("fail");
 		// A coroutine started by name can be stopped by that same name.
 		StopCoroutine ("ArrowPointing");
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "Level " + currentlevel + 1);
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "Level " + (currentlevel + 1));
     }
 
 	IEnumerator fail()
