@@ -161,7 +161,7 @@ public static class Scenes {
 	{
 		GameObject[] targets = { lm.l1TruckParkingpostion, lm.l2CraneParkingpostion, lm.l3ConcreteMixerParkingArea, lm.l3DalaParkingpostion, lm.l4RoadRollerArea, lm.l5TruckParkingpostion };
 		GameObject[] arrows = { lm.truckArrow, lm.craneArrow, lm.concretemixerArrow, lm.dumperTruckArrow, lm.roadRollerArrow, lm.imgDumptruckArrow };
-		Transform probe = new GameObject ("Probe").transform;
+		Transform probe = new Transform ();
 		return string.Join ("; ", arrows.Where (a => a.activeSelf).SelectMany (arrow => targets.Where (target => {
 			probe.position = arrow.transform.position;
 			probe.LookAt (target.transform);

@@ -190,12 +190,10 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		internal void Call (string methodName, params object[] args)
+		internal object Call (string methodName, params object[] args)
 		{
 			MethodInfo m = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null) {
-				m.Invoke (this, BindingFlags.DoNotWrapExceptions, null, args, null);
-			}
+			return m == null ? null : m.Invoke (this, BindingFlags.DoNotWrapExceptions, null, args, null);
 		}
 
 		internal void Wake ()
@@ -214,8 +212,7 @@ namespace UnityEngine
 		/// </summary>
 		public void StartCoroutine (string methodName)
 		{
-			MethodInfo m = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			Engine.Routine r = new Engine.Routine { owner = this, name = methodName, steps = (IEnumerator)m.Invoke (this, null) };
+			Engine.Routine r = new Engine.Routine { owner = this, name = methodName, steps = (IEnumerator)Call (methodName) };
 			Engine.routines.Add (r);
 			Engine.Advance (r);
 		}
