@@ -103,11 +103,11 @@ public class LevelManager : MonoBehaviour {
 		soundcontroller = (SoundController)FindObjectOfType(typeof(SoundController));
 		vehicelCam = (EVP.VehicleCameraController)FindObjectOfType(typeof(EVP.VehicleCameraController));
 
-		concfill = (ConcreteFill)FindObjectOfType (typeof(ConcreteFill));
-
 		// With no stored key, level 0 loads.
 		currentlevel = PlayerPrefs.GetInt("LevelToLoad",0);
 		levelmanaging(currentlevel);
+		// ConcreteFill is on the mixer, which only levelmanaging shows, so it is looked up after.
+		concfill = (ConcreteFill)FindObjectOfType (typeof(ConcreteFill));
 		// analytics handle to GameAnalytics
 		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "Level " + (currentlevel + 1));
 	}
@@ -174,7 +174,7 @@ public class LevelManager : MonoBehaviour {
 			configuredVehicles [carsindex].SetActive (true);
 
 			imaginarVehicels [1].transform.position = l3ImgDalaPoint.transform.position;
-			imaginarVehicels [1].transform.rotation = l3DalaParkingpostion.transform.rotation;
+			imaginarVehicels [1].transform.rotation = l3ImgDalaPoint.transform.rotation;
 			imaginarVehicels [1].SetActive (true);
 
 			// The shift button is shown only in this level. ControlerToggler case 7 hides it
@@ -437,7 +437,7 @@ public class LevelManager : MonoBehaviour {
 		public void OnResume()
 		{
 			uimanager.OnResume ();
-		if (currentlevel == 6) {
+		if (currentlevel == 2) {
 			concfill.StartCoroutine ("Increase");
 		}
 			soundcontroller.ResumeSound ();

@@ -248,6 +248,7 @@ public class GameTests {
 		lm.OnResume ();
 		Assert.False (ui.pausePanel.activeSelf || sound.bgSound.mute || engine.mute);
 		Assert.Equal (1, Time.timeScale);
+		Assert.True (ui.concretFillImage.fillAmount > 0);
 		lm.warning ();
 		Assert.True (ui.warningPanel.activeSelf);
 		sound.StopSound ();
