@@ -253,7 +253,7 @@ public class LevelManager : MonoBehaviour {
 		case "Truck":
 			// The truck's driven body is child 0 of its root, the same object whose CarController
 			// is used in ControlerToggler case 1.
-			vehicelCam.target = configuredVehicles [carsindex].transform.GetChild(0).transform;
+			vehicelCam.target = configuredVehicles [carsindex].transform.GetChild(0);
 			vehicelCam.smoothFollowSettings.distance = 22;
 			vehicelCam.smoothFollowSettings.height= 5.54f;
 			vehicelCam.smoothFollowSettings.viewHeightRatio = -1.26f;
@@ -500,8 +500,8 @@ public class LevelManager : MonoBehaviour {
                 arrowGameObject = truckArrow;
                 truckArrow.SetActive(true);
                 uimanager.levelUi(1);
-                boxes[0].gameObject.SetActive(false);
-                boxes[1].gameObject.SetActive(false);
+                boxes[0].SetActive(false);
+                boxes[1].SetActive(false);
                 // The truck is slot 0 in both level 0 and level 4, so carsindex is reset before
                 // the truck is placed.
                 carsindex = 0;
@@ -520,14 +520,14 @@ public class LevelManager : MonoBehaviour {
                         truckContainerSets[0].SetActive(true);
                         // Each detach moves the next child to index 0, so two calls free the first
                         // two children and they stop moving with the set.
-                        truckContainerSets[0].transform.GetChild(0).transform.parent = null;
-                        truckContainerSets[0].transform.GetChild(0).transform.parent = null;
+                        truckContainerSets[0].transform.GetChild(0).parent = null;
+                        truckContainerSets[0].transform.GetChild(0).parent = null;
                     }
                     else
                     {
                         truckContainerSets[1].SetActive(true);
-                        truckContainerSets[1].transform.GetChild(0).transform.parent = null;
-                        truckContainerSets[1].transform.GetChild(0).transform.parent = null;
+                        truckContainerSets[1].transform.GetChild(0).parent = null;
+                        truckContainerSets[1].transform.GetChild(0).parent = null;
                     }
                     
 
@@ -541,14 +541,14 @@ public class LevelManager : MonoBehaviour {
                     configuredVehicles[carsindex].transform.position = l5ImgTruckPoint.transform.position;
                     configuredVehicles[carsindex].transform.rotation = l5ImgTruckPoint.transform.rotation;
                     configuredVehicles[carsindex].SetActive(true);
-                    boxes[0].gameObject.transform.position = l5BoxPosition[0].position;
-                    boxes[0].gameObject.transform.rotation = l5BoxPosition[0].rotation;
+                    boxes[0].transform.position = l5BoxPosition[0].position;
+                    boxes[0].transform.rotation = l5BoxPosition[0].rotation;
 
-                    boxes[1].gameObject.transform.position = l5BoxPosition[1].position;
-                    boxes[1].gameObject.transform.rotation = l5BoxPosition[1].rotation;
+                    boxes[1].transform.position = l5BoxPosition[1].position;
+                    boxes[1].transform.rotation = l5BoxPosition[1].rotation;
 
-                    boxes[0].gameObject.SetActive(true);
-                    boxes[1].gameObject.SetActive(true);
+                    boxes[0].SetActive(true);
+                    boxes[1].SetActive(true);
 
                     
 
