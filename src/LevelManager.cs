@@ -13,7 +13,6 @@ public class LevelManager : MonoBehaviour {
 	private SoundController soundcontroller;
 	private EVP.VehicleCameraController vehicelCam;
     private ConcreteMixerArmsRotation cmar;
-    private VehicleControlPanel vcp;
     private ConcreteFill concfill;
     //------------
     public GameObject[] gameLevels;
@@ -581,8 +580,7 @@ public class LevelManager : MonoBehaviour {
 		case 4:
 				// Every rigidbody under the current machine becomes kinematic, so physics no
 				// longer moves it or its parts.
-				temp = configuredVehicles [carsindex].GetComponentsInChildren<Rigidbody>();
-				foreach(Rigidbody r in temp)
+				foreach(Rigidbody r in configuredVehicles [carsindex].GetComponentsInChildren<Rigidbody>())
 				{
 					r.isKinematic = true;
 				}
@@ -634,10 +632,6 @@ public class LevelManager : MonoBehaviour {
 
 
 	}
-
-	private Rigidbody[] temp;
-
-	private int k;
 
 	private int l;
 
