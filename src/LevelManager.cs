@@ -633,19 +633,19 @@ public class LevelManager : MonoBehaviour {
 
 	}
 
-	private int l;
+	private int shiftState;
 
 	public void OnShiftClick()
 	{
-		// l alternates between 0 and 1. The first press freezes and mutes the current machine and
-		// shows UI 5, and the next press restores it and shows UI 1.
-		if (l == 0) {
+		// shiftState alternates between 0 and 1. The first press freezes and mutes the current
+		// machine and shows UI 5, and the next press restores it and shows UI 1.
+		if (shiftState == 0) {
 
 			configuredVehicles [carsindex].GetComponent<Rigidbody> ().isKinematic = true;
 			configuredVehicles [carsindex].GetComponent<AudioSource> ().mute = true;
 
 
-			l = 1;
+			shiftState = 1;
 			uimanager.levelUi (5);
 		} 
 		else {
@@ -653,7 +653,7 @@ public class LevelManager : MonoBehaviour {
 			configuredVehicles [carsindex].GetComponent<AudioSource> ().mute = false;
 
 
-			l = 0;
+			shiftState = 0;
 			uimanager.levelUi(1);
 		}
 	}
