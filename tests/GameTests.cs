@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job runs through the example's scene, started and stepped as the engine would.
+/// Each test runs the example's scene, started and stepped as the engine would.
 /// </summary>
 public class GameTests {
 
