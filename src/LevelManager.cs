@@ -107,7 +107,7 @@ public class LevelManager : MonoBehaviour {
 		levelmanaging(currentlevel);
 		// ConcreteFill is on the mixer, which only levelmanaging shows, so it is looked up after.
 		concfill = (ConcreteFill)FindObjectOfType (typeof(ConcreteFill));
-		// analytics handle to GameAnalytics
+		// Reports the level's start to GameAnalytics.
 		GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "Level " + (currentlevel + 1));
 	}
 
